@@ -1,0 +1,5 @@
+public class LivesPublisher
+{
+    public int id;
+    public int lives;
+}
