@@ -1,3 +1,4 @@
+using UniRx;
 using UnityEngine;
 
 public class Movement : MonoBehaviour
@@ -56,11 +57,12 @@ public class Movement : MonoBehaviour
     {
         if (col.tag == "Finish")
         {
-            // This object is destroyed, so the incremented lives and levelcount are not saved
-            // here.
+            // levelcount is not saved; nothing reads a saved one.
             Destroy(gameObject);
             ctl.NextLevel();
             lives++;
+            PlayerPrefs.SetInt("lives", lives);
+            MessageBroker.Default.Publish(new LivesPublisher { id = 0, lives = lives });
             levelcount++;
             Debug.Log("Lives after update:" + lives);
         }

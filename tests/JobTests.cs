@@ -115,6 +115,15 @@ public class JobTests
     }
 
     [Fact]
+    public void FinishSavesAndShowsTheNewLives()
+    {
+        PlayerPrefs.SetInt("lives", 2);
+        Host.Touch(Level(), GameObject.FindWithTag("Finish"), "OnTriggerEnter2D");
+        Assert.Equal("Lives:3", Label);
+        Assert.Equal(3, PlayerPrefs.GetInt("lives"));
+    }
+
+    [Fact]
     public void OnlyTheSquareBreaksTheBlock()
     {
         var ball = Level();
