@@ -135,12 +135,13 @@ namespace UnityEngine
         static void Kill(GameObject g)
         {
             if (!scene.Remove(g)) return;
+            coroutines.RemoveAll(c => c.b.gameObject == g);
             if (g.active) foreach (var c in g.comps) Call(c, "OnDisable");
         }
         public static void Load(string n)
         {
             scene.ToList().ForEach(Kill);
-            dead.Clear(); coroutines.Clear();
+            dead.Clear();
             Application.loadedLevelName = n; Application.next = null;
             OnLoad?.Invoke(n);
         }
@@ -151,8 +152,8 @@ namespace UnityEngine
             foreach (var b in live.Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
             foreach (var b in live) Call(b, "Update");
             var due = coroutines.Where(c => c.t <= time).ToList();
-            coroutines.RemoveAll(c => c.t <= time || !scene.Contains(c.b.gameObject));
-            foreach (var c in due) if (scene.Contains(c.b.gameObject)) Resume(c.b, c.e);
+            coroutines.RemoveAll(c => c.t <= time);
+            due.ForEach(c => Resume(c.b, c.e));
             dead.ForEach(Kill); dead.Clear();
             Input.down.Clear();
             if (Application.next != null) Load(Application.next);
