@@ -13,7 +13,7 @@ public class Changin_scene : MonoBehaviour
     }
     public void ContinueScene()
     {
-        
+        mvm.levelcount=PlayerPrefs.GetInt("levelcount");
         // levelcount 0 resets saved lives to 1 and starts level1; values above 5 load nothing.
         if(mvm.levelcount==0)
         {   PlayerPrefs.SetInt("lives",1);

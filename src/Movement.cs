@@ -6,6 +6,7 @@ public class Movement : MonoBehaviour
 
     Rigidbody2D rb;
     public bool isGrounded;
+    int floors;
 
     public float force = 400;
     public float horSpeed = 5;
@@ -19,26 +20,26 @@ public class Movement : MonoBehaviour
         ctl = GameObject.Find("GameController").GetComponent<GameController>();
        // A stored 0 or a missing key both mean 1 life.
        lives=(PlayerPrefs.GetInt("lives") != 0 ) ? PlayerPrefs.GetInt("lives") : 1;
+       levelcount=PlayerPrefs.GetInt("levelcount");
     }
     private void OnCollisionEnter2D(Collision2D col)
     {
         if (col.gameObject.tag == "floor")
-            isGrounded = true;
+            isGrounded = ++floors > 0;
     }
 
 
     private void OnCollisionExit2D(Collision2D col)
     {
         if (col.gameObject.tag == "floor")
-            isGrounded = false;
+            isGrounded = --floors > 0;
     }
     void Update()
     {
         // Keeps the controller's spawn position in sync for shape swaps.
         ctl.PlayerPos = transform.position;
 
-        // Jumps only while touching a floor-tagged collider; leaving any floor clears the flag
-        // even if another is still touched.
+        // Jumps only while touching a floor-tagged collider.
         if (Input.GetKeyDown(KeyCode.UpArrow) && isGrounded)
         {
             rb.AddForce(Vector2.up * force);
@@ -57,13 +58,12 @@ public class Movement : MonoBehaviour
     {
         if (col.tag == "Finish")
         {
-            // levelcount is not saved; nothing reads a saved one.
             Destroy(gameObject);
             ctl.NextLevel();
             lives++;
             PlayerPrefs.SetInt("lives", lives);
             MessageBroker.Default.Publish(new LivesPublisher { id = 0, lives = lives });
-            levelcount++;
+            PlayerPrefs.SetInt("levelcount", ++levelcount);
             Debug.Log("Lives after update:" + lives);
         }
         if (col.tag == "fall" || col.tag == "death")

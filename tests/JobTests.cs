@@ -42,7 +42,7 @@ public class JobTests
         var floor = GameObject.FindWithTag("floor");
         body.velocity.y = 1;
         Input.axes["Horizontal"] = -0.5f;
-        foreach (var (touch, y) in new[] { ("", 1f), ("OnCollisionEnter2D", 9f), ("OnCollisionExit2D", 9f) })
+        foreach (var (touch, y) in new[] { ("", 1f), ("OnCollisionEnter2D", 9f), ("OnCollisionEnter2D", 17f), ("OnCollisionExit2D", 25f), ("OnCollisionExit2D", 25f) })
         {
             if (touch != "") Host.Touch(player, floor, touch);
             Input.down.Add(KeyCode.UpArrow);
@@ -87,7 +87,7 @@ public class JobTests
         foreach (var (count, scene) in new[] { (0, "level1"), (3, "level4"), (6, null) })
         {
             Application.next = null;
-            menu.mvm.levelcount = count;
+            PlayerPrefs.SetInt("levelcount", count);
             menu.ContinueScene();
             Assert.Equal(scene, Application.next);
         }
@@ -118,9 +118,11 @@ public class JobTests
     public void FinishSavesAndShowsTheNewLives()
     {
         PlayerPrefs.SetInt("lives", 2);
+        PlayerPrefs.SetInt("levelcount", 2);
         Host.Touch(Level(), GameObject.FindWithTag("Finish"), "OnTriggerEnter2D");
         Assert.Equal("Lives:3", Label);
         Assert.Equal(3, PlayerPrefs.GetInt("lives"));
+        Assert.Equal(3, PlayerPrefs.GetInt("levelcount"));
     }
 
     [Fact]
