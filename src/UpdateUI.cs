@@ -1,4 +1,3 @@
-using System;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,11 +27,10 @@ public class UpdateUI : MonoBehaviour
         MessageBroker.Default
             .Receive<LivesPublisher>()
             .Where(msg => msg.id == 0)
-            .Subscribe(lives =>
+            .Subscribe(msg =>
             {
-                int x = lives.lives;
-                Debug.Log("Lives from publisher: " + x);
-                UpdateLives(x);
+                Debug.Log("Lives from publisher: " + msg.lives);
+                UpdateLives(msg.lives);
             })
             .AddTo(disposables);
     }
