@@ -49,10 +49,9 @@ public class Movement : MonoBehaviour
 
         // Horizontal speed is set directly from input each frame, while vertical velocity is kept
         // from physics.
-        Vector2 im = rb.velocity;
-        im.x = x * horSpeed;
-        im.y = rb.velocity.y;
-        rb.velocity = im;
+        Vector2 velocity = rb.velocity;
+        velocity.x = x * horSpeed;
+        rb.velocity = velocity;
     }
     private void OnTriggerEnter2D(Collider2D col)
     {
