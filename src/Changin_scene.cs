@@ -6,7 +6,7 @@ public class Changin_scene : MonoBehaviour
 {
     public Movement mvm;
     public GameObject panelik;
-    int bul=0;
+    int toggles=0;
     public void LoadScene(string name)
     {
         Application.LoadLevel(name);
@@ -35,10 +35,10 @@ public class Changin_scene : MonoBehaviour
     /// Toggles the panel: even call counts show it, odd ones hide it.
     /// </summary>
     public void panelikchanger()
-    { if(bul%2==0)
+    { if(toggles%2==0)
         {panelik.SetActive(true);} 
       else
        panelik.SetActive(false); 
-        bul++;
+        toggles++;
     }
 }
